@@ -1,0 +1,53 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using WelvaNex.Business;
+using System.Collections.Generic;
+
+namespace WelvaNex.CourseManager
+{
+    public class CourseListing : LMSModuleBase
+    {
+        protected System.Web.UI.WebControls.Panel EditCoursePanel;
+        protected EditCourse EditCourse1;
+        protected System.Web.UI.WebControls.Panel pnlCourseListing;
+        protected System.Web.UI.WebControls.DataGrid dgCourseListing;
+
+        public CourseListing()
+        {
+            Init += new EventHandler(Page_Init);
+            Load += new EventHandler(Page_Load);
+        }
+
+        [System.Diagnostics.DebuggerStepThrough]
+        private void InitializeComponent()
+        {
+            dgCourseListing.EditCommand += new DataGridCommandEventHandler(dgCourseListing_EditCourse);
+        }
+
+        private void Page_Init(object sender, EventArgs e)
+        {
+            //
+            // CODEGEN: This call is required by the ASP.NET Web Form Designer.
+            //
+            InitializeComponent();
+        }
+        private void Page_Load(object sender, EventArgs e)
+        {
+            // The grid is bound only on the first request; on postbacks it is rebuilt from view
+            // state, so courses added elsewhere appear only after a fresh load.
+            if (IsPostBack == false)
+            {
+                dgCourseListing.DataSource = CourseDataController.List();
+                dgCourseListing.DataBind();
+                //hide the edit form
+                EditCoursePanel.Visible = false;
+            }
+
+        }
+        private void dgCourseListing_EditCourse(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
+        {
+        }
+    }
+}
