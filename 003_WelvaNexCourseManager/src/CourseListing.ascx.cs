@@ -44,10 +44,25 @@ namespace WelvaNex.CourseManager
                 //hide the edit form
                 EditCoursePanel.Visible = false;
             }
+            // The chosen course reaches the edit form before its own Load on later postbacks.
+            else if (ViewState["CourseID"] != null)
+                EditCourse1.CourseID = (int)ViewState["CourseID"];
 
         }
+        /// <summary>
+        /// The edit form has already run its Load when this command arrives, so a new one is put
+        /// in its place: added to the page, it runs its Load with the chosen course.
+        /// </summary>
         private void dgCourseListing_EditCourse(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
+            int courseID = (int)dgCourseListing.DataKeys[e.Item.ItemIndex];
+            ViewState["CourseID"] = courseID;
+            EditCoursePanel.Visible = true;
+            EditCoursePanel.Controls.Remove(EditCourse1);
+            EditCourse1 = (EditCourse)LoadControl("EditCourse.ascx");
+            EditCourse1.ID = "EditCourse1";
+            EditCourse1.CourseID = courseID;
+            EditCoursePanel.Controls.Add(EditCourse1);
         }
     }
 }

@@ -713,8 +713,8 @@ namespace WelvaNex
             ui.Password = txtPass.Text;
             ui.Admin = chkAdmin.Checked;
             ui.Active = chkActive.Checked;
-            // call update function
-            Business.UserInfo.UpdateUser(ui);
+            // call add function
+            new Business.UserInfo().AddUser(ui);
             // hide active panel,
             pnlUserDisplay.Visible = true;
             pnlUserAdd.Visible = false;

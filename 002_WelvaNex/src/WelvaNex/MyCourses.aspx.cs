@@ -140,12 +140,10 @@ namespace WelvaNex
 			set
 			{
 				if (_lnkLogout != null)
-				{
-				}
+					_lnkLogout.Click -= lnkLogout_Click;
 				_lnkLogout = value;
 				if (_lnkLogout != null)
-				{
-				}
+					_lnkLogout.Click += lnkLogout_Click;
 			}
 		}
 
