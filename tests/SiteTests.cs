@@ -1,0 +1,165 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using NUnit.Framework;
+using WelvaNex.Business;
+
+namespace WelvaNex.Tests
+{
+    /// <summary>The pages and the web service over HTTP, against the site that the test command starts.</summary>
+    public class SiteTests
+    {
+        private static string NewLearner()
+        {
+            string name = "learner" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            new UserInfo().AddUser(new UserInfo { UserName = name, FirstName = "Ann", LastName = "Lee", Password = "pw", Active = true });
+            return name;
+        }
+
+        private static int NewCourse(string title, params string[] units)
+        {
+            int courseID = CourseDataController.Add(title, false, "", "");
+            for (int i = 0; i < units.Length; i++)
+                SCODataController.Add(new SCODataInfo { CourseID = courseID, Identifier = units[i], Type = "sco", Title = units[i], Launch = units[i] + ".html", Sequence = i + 1, TheLevel = 1 });
+            return courseID;
+        }
+
+        private static bool Shows(string html, string id)
+        {
+            Match element = Regex.Match(html, "<span id=\"" + id + "\"[^>]*>([^<]*)<");
+            return element.Success && !element.Value.Contains("hidden") && element.Groups[1].Value.Trim('\u00a0', ' ') != "";
+        }
+
+        [Test]
+        public void SignIn_GoesToTheStartPageOrShowsTheErrorOrTheValidator()
+        {
+            var browser = new Browser();
+            browser.Get("/WelvaNex/Default.aspx");
+            StringAssert.Contains("login1.aspx", browser.Url);
+
+            browser.Post("txtUserName", "admin", "txtPass", "wrong", "Button1", "Sign in");
+            Assert.IsTrue(Shows(browser.Html, "lblError"));
+
+            browser.Post("txtUserName", "", "txtPass", "admin", "Button1", "Sign in");
+            Assert.IsTrue(Shows(browser.Html, "RequiredFieldValidator1"));
+            Assert.IsFalse(Shows(browser.Html, "RequiredFieldValidator2"));
+
+            browser.Post("txtUserName", "admin", "txtPass", "admin", "Button1", "Sign in");
+            StringAssert.EndsWith("/WelvaNex/Default.aspx", browser.Url);
+            StringAssert.Contains("My courses", browser.Html);
+        }
+
+        [Test]
+        public void LoginControl_SignsInFromTheVisitorsPage()
+        {
+            var browser = new Browser();
+            browser.Get("/WelvaNex/Home.aspx");
+            StringAssert.Contains("Welcome to WelvaNex", browser.Html);
+            StringAssert.Contains("class=\"logo\"", browser.Html);
+
+            browser.Post("LoginControl1$txtUserName", "admin", "LoginControl1$txtPass", "wrong", "LoginControl1$Button1", "Sign in");
+            Assert.IsTrue(Shows(browser.Html, "LoginControl1_lblError"));
+
+            browser.Post("LoginControl1$txtUserName", "admin", "LoginControl1$txtPass", "admin", "LoginControl1$Button1", "Sign in");
+            StringAssert.EndsWith("/WelvaNex/Default.aspx", browser.Url);
+        }
+
+        [Test]
+        public void RegisterForACourse_ListsItOnTheStartPageAndRefusesItTwice()
+        {
+            string learner = NewLearner();
+            int courseID = NewCourse("Register over HTTP " + learner, "r1", "r2");
+            var browser = Browser.SignedIn(learner, "pw");
+            StringAssert.DoesNotContain("CourseGrid", browser.Html);
+            StringAssert.DoesNotContain("pnlAdmin", browser.Html);
+
+            browser.Get("/WelvaNex/CourseRegister.aspx");
+            string register = browser.RowLink(">" + courseID + "<", "Register");
+            browser.PostBack(register);
+            Assert.That(browser.Url, Does.EndWith("/WelvaNex/Default.aspx").IgnoreCase);
+            int eventID = UserCoursesController.GetUserCourses(UserInfo.GetUserID(learner)).Cast<UserCoursesInfo>().Single().EventID;
+            StringAssert.Contains("<a href=\"javascript:openBrWindow('scormPlayer/RunTimePlayer.aspx?evt=" + eventID + "'", browser.Html);
+            StringAssert.Contains("Register over HTTP", browser.Html);
+
+            browser.Get("/WelvaNex/CourseRegister.aspx");
+            browser.PostBack(register);
+            Assert.IsTrue(Shows(browser.Html, "lblError"));
+        }
+
+        [Test]
+        public void StartPage_ShowsTheAdminPanelToAdministratorsAndSignsOut()
+        {
+            var browser = Browser.SignedIn("admin", "admin");
+            StringAssert.Contains("id=\"pnlAdmin\"", browser.Html);
+            StringAssert.Contains("ManageUsers.aspx", browser.Html);
+
+            browser.PostBack("lnkLogout");
+            StringAssert.Contains("login1.aspx", browser.Url);
+            browser.Get("/WelvaNex/Default.aspx");
+            StringAssert.Contains("login1.aspx", browser.Url);
+        }
+
+        [Test]
+        public void ManageUsers_AddsEditsAndUpdatesAUserAndDeleteAlerts()
+        {
+            string name = "added" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var browser = Browser.SignedIn("admin", "admin");
+            browser.Get("/WelvaNex/ManageUsers.aspx");
+            browser.PostBack("lnkAddUser");
+            browser.Post("txtUserName", name, "txtFirstName", "Bo", "txtLastName", "Berg", "txtEmail", "bo@example.org",
+                "txtPass", "pw", "txtPass2", "pw", "chkActive", "on", "btnNewUserSubmit", "Add");
+            Assert.AreNotEqual(0, UserInfo.ValidateUser(name, "pw"));
+
+            browser.Get("/WelvaNex/ManageUsers.aspx");
+            browser.PostBack(browser.RowLink(">" + name + "<", "Edit"));
+            StringAssert.Contains("value=\"bo@example.org\"", browser.Html);
+            browser.Post("txtEmail", "berg@example.org", "btnUpdate", "Update");
+            Assert.AreEqual("berg@example.org", UserInfo.load(name).Email);
+
+            browser.PostBack(browser.RowLink(">" + name + "<", "Delete"));
+            StringAssert.Contains("alert('Delete does not work Yet')", browser.Html);
+        }
+
+        [Test]
+        public void ManageCourses_EditShowsTheCoursesStoredValues()
+        {
+            int courseID = NewCourse("Edit me " + Guid.NewGuid().ToString("N"));
+            var browser = Browser.SignedIn("admin", "admin");
+            browser.Get("/WelvaNex/ManageCourses.aspx");
+            StringAssert.DoesNotContain("txtCourseTitle", browser.Html);
+
+            browser.PostBack(browser.RowLink(">" + courseID + "<", "Edit"));
+            StringAssert.Contains("value=\"" + CourseDataController.Get(courseID).CourseTitle + "\"", browser.Html);
+            StringAssert.Contains("value=\"1000\"", browser.Html);
+
+            browser.Post();
+            StringAssert.Contains("value=\"" + courseID + "\"", browser.Html);
+        }
+
+        [Test]
+        public void InstallPageRenders()
+        {
+            StringAssert.Contains("WelvaNex is installed.", Browser.SignedIn("admin", "admin").Get("/Install.aspx"));
+        }
+
+        [Test]
+        public void LMSPostBack_LoadsAndSavesTheLearnersRecordsOverHttp()
+        {
+            int courseID = NewCourse("Web service", "w1", "w2");
+            int eventID = UserCoursesController.RegisterCourse(UserInfo.GetUserID("admin"), courseID);
+            var browser = Browser.SignedIn("admin", "admin");
+            Func<string, string, string> call = (method, form) =>
+                browser.Send("/LMSPostBack.asmx/" + method, "application/x-www-form-urlencoded", System.Text.Encoding.UTF8.GetBytes(form));
+
+            StringAssert.Contains(">w1.n.w2.n<", call("LoadDatabaseFromWS", "EventID=" + eventID));
+            call("SaveDatabaseToWS", "EventID=" + eventID + "&value=w1.c.w2.i");
+            StringAssert.Contains(">w1.c.w2.i<", call("LoadDatabaseFromWS", "EventID=" + eventID));
+
+            call("SaveSCODataToWS", "EventID=" + eventID + "&Identifier=w2&LessonStatus=passed&LessonLocation=p4&SCOExit=suspend&SCOEntry=&RawScore=90&SuspendData=s&TotalTime=0000:01:00");
+            string record = call("GetSCODataFromWS", "EventId=" + eventID + "&Identifier=w2");
+            StringAssert.Contains("<LessonStatus>passed</LessonStatus>", record);
+            StringAssert.Contains("<LessonLocation>p4</LessonLocation>", record);
+            StringAssert.Contains("<SCOEntry>resume</SCOEntry>", record);
+        }
+    }
+}
