@@ -1,6 +1,11 @@
 #!/usr/bin/env bash
 # Builds every part: the course builder and its example, the web site's assemblies (into
-# 002_WelvaNex/src/bin), the course-manager controls, the stand-ins in stubs/ and the tests.
+# 002_WelvaNex/src/bin), the course-manager controls, the stand-ins in stubs/ (TinyLMS into the
+# site's utility/tinylms.jar) and the tests.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build WelvaNex.slnx -nologo -v q -clp:ErrorsOnly
+# The TinyLMS stand-in, into the site's utility folder.
+mkdir -p obj/tinylms 002_WelvaNex/src/WelvaNex/utility
+javac -d obj/tinylms stubs/tinylms/TinyLMS.java
+jar cfe 002_WelvaNex/src/WelvaNex/utility/tinylms.jar TinyLMS -C obj/tinylms .

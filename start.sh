@@ -2,7 +2,7 @@
 # Starts WelvaNex on this machine: the SQL Server stand-in (the schema goes into a new database),
 # the site under fastcgi-mono-server4, and nginx in front of it on 127.0.0.1. Builds first when
 # the site has not been built. Settings: WELVANEX_PORT (the site's port, 8085), WELVANEX_DATA
-# (database, logs and process ids, var/). The stand-in's port, 14330, is the one that
+# (database, uploaded courses, logs and process ids: var/). The stand-in's port, 14330, is the one that
 # web.config's ConnectionString names.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -10,6 +10,10 @@ here=$(pwd)
 port=${WELVANEX_PORT:-8085}
 data=$(mkdir -p "${WELVANEX_DATA:-var}" && cd "${WELVANEX_DATA:-var}" && pwd)
 [ -f 002_WelvaNex/src/bin/WelvaNex.dll ] || ./build.sh
+# Uploaded courses are kept beside the database that names them.
+mkdir -p "$data/Content"
+rm -rf 002_WelvaNex/src/WelvaNex/Content
+ln -s "$data/Content" 002_WelvaNex/src/WelvaNex/Content
 
 wait_for() { # port, seconds
   for _ in $(seq "$2"); do (echo > "/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0; sleep 1; done

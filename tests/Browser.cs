@@ -28,19 +28,39 @@ namespace WelvaNex.Tests
 
         public string Get(string path) { return Send(path, null, null); }
 
-        /// <summary>Posts the current page's form with its hidden fields and the given name/value pairs.</summary>
-        public string Post(params string[] fields)
+        /// <summary>The current page's hidden fields (view state) with the given name/value pairs.</summary>
+        private Dictionary<string, string> Fields(string[] fields)
         {
             var values = new Dictionary<string, string>();
             foreach (Match hidden in Regex.Matches(Html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
                 values[hidden.Groups[1].Value] = WebUtility.HtmlDecode(hidden.Groups[2].Value);
             for (int i = 0; i < fields.Length; i += 2)
                 values[fields[i]] = fields[i + 1];
+            return values;
+        }
+
+        /// <summary>Posts the current page's form with its hidden fields and the given name/value pairs.</summary>
+        public string Post(params string[] fields)
+        {
             var body = new StringBuilder();
-            foreach (var pair in values)
+            foreach (var pair in Fields(fields))
                 body.Append(body.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(pair.Key)).Append('=').Append(Uri.EscapeDataString(pair.Value));
             string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]* action=\"([^\"]*)\"").Groups[1].Value);
             return Send(new Uri(new Uri(Url), action).AbsoluteUri, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(body.ToString()));
+        }
+
+        /// <summary>Posts the current page's form as multipart/form-data with one file.</summary>
+        public string Upload(string fileField, string fileName, string contentType, byte[] file, params string[] fields)
+        {
+            string boundary = Guid.NewGuid().ToString("N");
+            var body = new MemoryStream();
+            Action<string> write = text => { byte[] bytes = Encoding.UTF8.GetBytes(text); body.Write(bytes, 0, bytes.Length); };
+            foreach (var pair in Fields(fields))
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + pair.Key + "\"\r\n\r\n" + pair.Value + "\r\n");
+            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
+            body.Write(file, 0, file.Length);
+            write("\r\n--" + boundary + "--\r\n");
+            return Send(Url, "multipart/form-data; boundary=" + boundary, body.ToArray());
         }
 
         /// <summary>Raises a link button's postback, as its javascript:__doPostBack link does.</summary>

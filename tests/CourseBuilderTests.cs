@@ -7,16 +7,16 @@ namespace WelvaNex.Tests
 {
     public class CourseBuilderTests
     {
-        /// <summary>Writes a zip with the given entries (each holding its own name) and returns its path.</summary>
-        public static string MakeZip(params string[] entries)
+        /// <summary>Writes a zip of the given entry names and contents, in pairs, and returns its path.</summary>
+        public static string MakeZip(params string[] namesAndContents)
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".zip");
             using (var zip = new ZipOutputStream(File.Create(path)))
             {
-                foreach (string entry in entries)
+                for (int i = 0; i < namesAndContents.Length; i += 2)
                 {
-                    zip.PutNextEntry(new ZipEntry(entry));
-                    byte[] data = System.Text.Encoding.UTF8.GetBytes(entry);
+                    zip.PutNextEntry(new ZipEntry(namesAndContents[i]));
+                    byte[] data = System.Text.Encoding.UTF8.GetBytes(namesAndContents[i + 1]);
                     zip.Write(data, 0, data.Length);
                 }
             }
@@ -27,13 +27,13 @@ namespace WelvaNex.Tests
         public void ImportPIF_IsValidOnlyForAZipHoldingJustTheManifest()
         {
             var course = new CourseModel();
-            Assert.IsNull(course.importPIF(MakeZip("imsmanifest.xml")));
+            Assert.IsNull(course.importPIF(MakeZip("imsmanifest.xml", "<manifest/>")));
             Assert.IsTrue(course.isValid);
 
-            course.importPIF(MakeZip("imsmanifest.xml", "index.html"));
+            course.importPIF(MakeZip("imsmanifest.xml", "<manifest/>", "index.html", "<p/>"));
             Assert.IsFalse(course.isValid);
 
-            course.importPIF(MakeZip("content/imsmanifest.xml"));
+            course.importPIF(MakeZip("content/imsmanifest.xml", "<manifest/>"));
             Assert.IsFalse(course.isValid);
         }
     }

@@ -24,7 +24,7 @@ namespace WelvaNex.Tests
             return courseID;
         }
 
-        private static bool Shows(string html, string id)
+        internal static bool Shows(string html, string id)
         {
             Match element = Regex.Match(html, "<span id=\"" + id + "\"[^>]*>([^<]*)<");
             return element.Success && !element.Value.Contains("hidden") && element.Groups[1].Value.Trim('\u00a0', ' ') != "";
@@ -160,6 +160,59 @@ namespace WelvaNex.Tests
             StringAssert.Contains("<LessonStatus>passed</LessonStatus>", record);
             StringAssert.Contains("<LessonLocation>p4</LessonLocation>", record);
             StringAssert.Contains("<SCOEntry>resume</SCOEntry>", record);
+        }
+    
+        private const string Manifest = "<manifest identifier=\"m\" xmlns=\"http://www.imsproject.org/xsd/imscp_rootv1p1p2\" xmlns:adlcp=\"http://www.adlnet.org/xsd/adlcp_rootv1p2\">"
+            + "<organizations default=\"o\"><organization identifier=\"o\"><title>{0}</title>"
+            + "<item identifier=\"u1\" identifierref=\"r1\"><title>One</title><item identifier=\"u2\" identifierref=\"r2\"><title>Two</title></item></item>"
+            + "</organization></organizations><resources>"
+            + "<resource identifier=\"r1\" type=\"webcontent\" adlcp:scormtype=\"sco\" href=\"one.html\"/>"
+            + "<resource identifier=\"r2\" type=\"webcontent\" adlcp:scormtype=\"sco\" href=\"two.html\"/></resources></manifest>";
+
+        /// <summary>Uploads a two-unit package as an administrator and returns the new course.</summary>
+        internal static CourseDataInfo UploadCourse(Browser browser)
+        {
+            string title = "Uploaded " + Guid.NewGuid().ToString("N");
+            string package = CourseBuilderTests.MakeZip("imsmanifest.xml", string.Format(Manifest, title), "one.html", "<p>one</p>", "two.html", "<p>two</p>");
+            browser.Get("/WelvaNex/CourseUpload.aspx");
+            browser.Upload("fileUpload", "course.zip", "application/x-zip-compressed", System.IO.File.ReadAllBytes(package), "btnUpload", "Upload");
+            Assert.IsFalse(Shows(browser.Html, "lblError"));
+            return CourseDataController.List().Cast<CourseDataInfo>().Single(c => c.CourseTitle == title);
+        }
+
+        [Test]
+        public void Upload_AddsAnInactiveCourseWithItsFolderPathTitleAndUnits()
+        {
+            var browser = Browser.SignedIn("admin", "admin");
+            CourseDataInfo course = UploadCourse(browser);
+            Assert.IsFalse(course.Active);
+            Assert.AreEqual("/WelvaNex/Content/Course" + course.CourseID + "/", course.CoursePath);
+            var units = SCODataController.GetByCourseID(course.CourseID).Cast<SCODataInfo>().ToList();
+            CollectionAssert.AreEqual(new[] { "u1:one.html:1:1", "u2:two.html:2:2" }, units.Select(u => u.Identifier + ":" + u.Launch + ":" + u.TheLevel + ":" + u.Sequence).ToList());
+            StringAssert.Contains("<p>two</p>", browser.Get(course.CoursePath + "two.html"));
+            StringAssert.Contains(course.CourseTitle, browser.Get("/WelvaNex/CourseRegister.aspx"));
+        }
+
+        [Test]
+        public void Upload_ShowsItsMessageAndAddsNoCourseForABadPackage()
+        {
+            var browser = Browser.SignedIn("admin", "admin");
+            int courses = CourseDataController.List().Count;
+            var cases = new[]
+            {
+                Tuple.Create("", "application/x-zip-compressed", new byte[0], "you must enter a file name"),
+                Tuple.Create("notes.txt", "text/plain", new byte[] { 65 }, "must be type ZIP"),
+                Tuple.Create("broken.zip", "application/x-zip-compressed", new byte[] { 80, 75, 1, 2 }, ""),
+                Tuple.Create("escape.zip", "application/x-zip-compressed", System.IO.File.ReadAllBytes(CourseBuilderTests.MakeZip("../x.txt", "x")), "Invalid Zip File"),
+            };
+            foreach (var upload in cases)
+            {
+                browser.Get("/WelvaNex/CourseUpload.aspx");
+                browser.Upload("fileUpload", upload.Item1, upload.Item2, upload.Item3, "btnUpload", "Upload");
+                Assert.IsTrue(Shows(browser.Html, "lblError"), upload.Item1);
+                StringAssert.Contains(upload.Item4, browser.Html);
+            }
+            Assert.AreEqual(courses, CourseDataController.List().Count);
         }
     }
 }

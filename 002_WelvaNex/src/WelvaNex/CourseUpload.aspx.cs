@@ -258,6 +258,8 @@ namespace WelvaNex {
 							{
 							}
 					} catch (Exception ex) {					
+						lblError.Text = ex.Message;
+						lblError.Visible = true;
 					}				
 				}			
 			}
