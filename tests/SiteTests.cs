@@ -214,5 +214,19 @@ namespace WelvaNex.Tests
             }
             Assert.AreEqual(courses, CourseDataController.List().Count);
         }
+    
+        [Test]
+        public void Player_ListsTheUnitsAndFramesTheFirstUnitsLaunch()
+        {
+            var browser = Browser.SignedIn("admin", "admin");
+            CourseDataInfo course = UploadCourse(browser);
+            int eventID = UserCoursesController.RegisterCourse(UserInfo.GetUserID("admin"), course.CourseID);
+            browser.Get("/WelvaNex/scormPlayer/RunTimePlayer.aspx?evt=" + eventID);
+            StringAssert.Contains("data-unit=\"u1\" onclick=\"return openUnit(this)\">One</a>", browser.Html);
+            StringAssert.Contains("<div style=\"padding-left:16px\"><a href=\"" + course.CoursePath + "two.html\"", browser.Html);
+            StringAssert.Contains("<iframe name=\"content\" src=\"" + course.CoursePath + "one.html\"", browser.Html);
+            StringAssert.Contains("prepareUnit(\"u1\")", browser.Html);
+            StringAssert.Contains("Scorm12API", browser.Get("/WelvaNex/scormPlayer/scorm12.min.js"));
+        }
     }
 }
