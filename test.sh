@@ -1,9 +1,11 @@
 #!/usr/bin/env bash
-# Builds everything, starts WelvaNex on a new database in var/test, runs the tests under Mono,
-# then stops what it started. Exits non-zero when the build or a test fails.
+# Builds everything, starts WelvaNex on a new database in var/test, runs the tests under Mono (the
+# player test drives headless Chromium through tests/player.js), then stops what it started.
+# Exits non-zero when the build or a test fails.
 set -uo pipefail
 cd "$(dirname "$0")"
 ./build.sh || exit 1
+(cd tests && npm install --no-audit --no-fund --loglevel=error) || exit 1
 export WELVANEX_DATA=var/test
 ./stop.sh
 rm -rf var/test

@@ -170,10 +170,10 @@ namespace WelvaNex.Tests
             + "<resource identifier=\"r2\" type=\"webcontent\" adlcp:scormtype=\"sco\" href=\"two.html\"/></resources></manifest>";
 
         /// <summary>Uploads a two-unit package as an administrator and returns the new course.</summary>
-        internal static CourseDataInfo UploadCourse(Browser browser)
+        internal static CourseDataInfo UploadCourse(Browser browser, string firstUnitPage = "<p>one</p>")
         {
             string title = "Uploaded " + Guid.NewGuid().ToString("N");
-            string package = CourseBuilderTests.MakeZip("imsmanifest.xml", string.Format(Manifest, title), "one.html", "<p>one</p>", "two.html", "<p>two</p>");
+            string package = CourseBuilderTests.MakeZip("imsmanifest.xml", string.Format(Manifest, title), "one.html", firstUnitPage, "two.html", "<p>two</p>");
             browser.Get("/WelvaNex/CourseUpload.aspx");
             browser.Upload("fileUpload", "course.zip", "application/x-zip-compressed", System.IO.File.ReadAllBytes(package), "btnUpload", "Upload");
             Assert.IsFalse(Shows(browser.Html, "lblError"));
@@ -227,6 +227,26 @@ namespace WelvaNex.Tests
             StringAssert.Contains("<iframe name=\"content\" src=\"" + course.CoursePath + "one.html\"", browser.Html);
             StringAssert.Contains("prepareUnit(\"u1\")", browser.Html);
             StringAssert.Contains("Scorm12API", browser.Get("/WelvaNex/scormPlayer/scorm12.min.js"));
+        }
+    
+        [Test]
+        public void Player_TheUnitsApiCallsStoreItsRecord()
+        {
+            const string unit = "<script>onload = function () { var api = parent.API; document.title = [api.LMSInitialize(''), api.LMSGetValue('cmi.core.student_id'),"
+                + " api.LMSGetValue('cmi.core.entry'), api.LMSSetValue('cmi.core.lesson_status', 'completed'), api.LMSSetValue('cmi.core.lesson_location', 'page2'), api.LMSFinish('')].join(' '); };</script>";
+            CourseDataInfo course = UploadCourse(Browser.SignedIn("admin", "admin"), unit);
+            int eventID = UserCoursesController.RegisterCourse(UserInfo.GetUserID("admin"), course.CourseID);
+
+            var node = new System.Diagnostics.ProcessStartInfo("node", string.Join(" ", System.IO.Path.Combine(TestContext.CurrentContext.TestDirectory, "../../player.js"), Browser.Site, "admin", "admin", eventID))
+            { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var player = System.Diagnostics.Process.Start(node))
+            {
+                Assert.AreEqual("true admin ab-initio true true true", player.StandardOutput.ReadToEnd().Trim());
+                player.WaitForExit();
+            }
+            UserSCODataInfo record = UserSCODataController.GetSCO(eventID, "u1");
+            Assert.AreEqual("completed", record.LessonStatus);
+            Assert.AreEqual("page2", record.LessonLocation);
         }
     }
 }
