@@ -81,7 +81,7 @@ CREATE TABLE DatabaseVersion (
 GO
 INSERT INTO DatabaseVersion (Major, Minor, Build) VALUES (1, 0, 0)
 GO
-INSERT INTO Users (UserName, LastName, FirstName, MiddleName, Admin, Password, Email, Active) VALUES ('admin', 'Administrator', 'WelvaNex', '', 1, 'admin', '', 1)
+INSERT INTO Users (UserName, LastName, FirstName, MiddleName, Admin, Password, Email, Active) VALUES ('admin', 'Administrator', 'WelvaNex', '', 1, 'admin', 'admin@localhost', 1)
 GO
 CREATE PROCEDURE WelvaNex_UserLogin @UserName nvarchar(50), @Password nvarchar(50) AS
 SELECT UserID FROM Users WHERE UserName = @UserName AND Password = @Password
