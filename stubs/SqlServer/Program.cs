@@ -154,7 +154,6 @@ public class Sql
 /// <summary>One client connection, with its own SQLite connection and transaction.</summary>
 public class Session
 {
-    private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
     private readonly NetworkStream stream;
     private readonly SqliteConnection db;
     private int packetSize = 4096;
@@ -260,7 +259,7 @@ public class Session
     {
         packetSize = BitConverter.ToInt32(message, 8);
         reply.EnvChange(1, Tds.BVarChar("WelvaNex"), Tds.BVarChar("master"));
-        reply.EnvChange(7, new byte[] { 5 }.Concat(Collation).ToArray(), new byte[] { 0 });
+        reply.EnvChange(7, new byte[] { 5 }.Concat(Tds.Collation).ToArray(), new byte[] { 0 });
         var ack = new Tds();
         ack.Bytes(1, 0x74, 0x00, 0x00, 0x04);
         ack.Bytes(Tds.BVarChar("Microsoft SQL Server"));
@@ -352,7 +351,7 @@ public class Session
 /// <summary>Builds the tokens of a reply.</summary>
 public class Tds
 {
-    private static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+    public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
     private static readonly DateTime Epoch = new DateTime(1900, 1, 1);
     private readonly MemoryStream data = new MemoryStream();
 
