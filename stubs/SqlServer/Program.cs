@@ -129,6 +129,10 @@ public class Sql
             }
             if (result.Rows.Count == 0)
                 ColumnTypes(reader, result);
+            // Text of more than 4000 characters goes as nvarchar(max), in PLP chunks.
+            for (int i = 0; i < result.Types.Count; i++)
+                if (result.Types[i] == "nvarchar" && result.Rows.Any(row => row[i] is string text && text.Length > 4000))
+                    result.Types[i] = "nvarchar(max)";
             results.Add(result);
         } while (reader.NextResult());
         return results;
@@ -412,16 +416,10 @@ public class Tds
                 case "bit": Bytes(0x68, 1); break;
                 case "float": Bytes(0x6D, 8); break;
                 case "datetime": Bytes(0x6F, 8); break;
-                default: Bytes(0xE7); UShort(IsLong(result, i) ? 0xFFFF : 8000); Bytes(Collation); break;
+                default: Bytes(0xE7); UShort(result.Types[i] == "nvarchar(max)" ? 0xFFFF : 8000); Bytes(Collation); break;
             }
             Bytes(BVarChar(result.Names[i]));
         }
-    }
-
-    /// <summary>Text of more than 4000 characters goes as nvarchar(max), in PLP chunks.</summary>
-    private static bool IsLong(ResultSet result, int column)
-    {
-        return result.Rows.Any(row => row[column] is string text && text.Length > 4000);
     }
 
     public void Row(ResultSet result, object[] row)
@@ -451,8 +449,11 @@ public class Tds
                     break;
                 default:
                     byte[] text = isNull ? null : Encoding.Unicode.GetBytes(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
-                    if (!IsLong(result, i))
+                    if (result.Types[i] != "nvarchar(max)")
+                    {
                         UShort(isNull ? 0xFFFF : text.Length);
+                        if (!isNull) Bytes(text);
+                    }
                     else if (isNull)
                         Bytes(BitConverter.GetBytes(ulong.MaxValue));
                     else
@@ -461,9 +462,7 @@ public class Tds
                         Int(text.Length);
                         Bytes(text);
                         Int(0);
-                        break;
                     }
-                    if (!isNull) Bytes(text);
                     break;
             }
         }
