@@ -35,6 +35,13 @@ namespace WelvaNex.Tests
 
             course.importPIF(MakeZip("content/imsmanifest.xml", "<manifest/>"));
             Assert.IsFalse(course.isValid);
+
+            // A file that is no zip throws, and is closed again: Mono refuses an exclusive open
+            // while any handle on the file is open.
+            string notAZip = Path.GetTempFileName();
+            File.WriteAllText(notAZip, "not a zip file");
+            Assert.Catch(() => course.importPIF(notAZip));
+            File.Open(notAZip, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
     }
 }

@@ -45,44 +45,46 @@ namespace WelvaNex.CourseBuilder
         }
 
         /// <summary>
-        /// Walks every zip entry and sets isValid; the result is always null and manifestFound is
-        /// never returned.
+        /// Walks every zip entry and sets isValid, then closes the file; the result is always null
+        /// and manifestFound is never returned.
         /// </summary>
         public object importPIF(string pifFile)
         {
             object returnValue = null;
             bool manifestFound = false;
 
-            ZipInputStream zipInputStream = new ZipInputStream(File.OpenRead(pifFile));
-            ZipEntry zipEntry = zipInputStream.GetNextEntry();
-            // Set only after the first entry is read, so an unreadable file throws here and leaves
-            // the previous validity unchanged.
-            _isValid = true; //assume valid until proven otherwise
-
-            try
+            using (ZipInputStream zipInputStream = new ZipInputStream(File.OpenRead(pifFile)))
             {
-                while (zipEntry != null)
+                ZipEntry zipEntry = zipInputStream.GetNextEntry();
+                // Set only after the first entry is read, so an unreadable file throws here and leaves
+                // the previous validity unchanged.
+                _isValid = true; //assume valid until proven otherwise
+
+                try
                 {
-
-                    // Ordinal, case-sensitive match on the full entry name, so a manifest inside a
-                    // folder or in other casing counts as a foreign entry.
-                    if (String.CompareOrdinal(zipEntry.Name, "imsmanifest.xml") == 0)
+                    while (zipEntry != null)
                     {
-                        manifestFound = true;
-                    }
-                    else
-                    {
-                        // Any entry other than the manifest makes the package invalid, even when
-                        // the manifest is also present.
-                        _isValid = false;
-                    }
 
-                    zipEntry = zipInputStream.GetNextEntry();
+                        // Ordinal, case-sensitive match on the full entry name, so a manifest inside a
+                        // folder or in other casing counts as a foreign entry.
+                        if (String.CompareOrdinal(zipEntry.Name, "imsmanifest.xml") == 0)
+                        {
+                            manifestFound = true;
+                        }
+                        else
+                        {
+                            // Any entry other than the manifest makes the package invalid, even when
+                            // the manifest is also present.
+                            _isValid = false;
+                        }
+
+                        zipEntry = zipInputStream.GetNextEntry();
+                    }
                 }
-            }
-            catch (Exception ex)
-            {
-                _isValid = false;
+                catch (Exception ex)
+                {
+                    _isValid = false;
+                }
             }
 
             return returnValue;
