@@ -132,9 +132,10 @@ namespace WelvaNex.Tests
             Assert.AreEqual(0, UserInfo.ValidateUser("admin", "wrong"));
 
             string name = Unique("learner");
-            new UserInfo().AddUser(new UserInfo { UserName = name, FirstName = "Ann", LastName = "Lee", MiddleName = "", Password = "pw", Email = "ann@example.org", Active = true });
+            int userID = new UserInfo().AddUser(new UserInfo { UserName = name, FirstName = "Ann", LastName = "Lee", MiddleName = "", Password = "pw", Email = "ann@example.org", Active = true });
             UserInfo user = UserInfo.load(name);
-            Assert.AreEqual(UserInfo.GetUserID(name), user.UserID);
+            Assert.AreEqual(UserInfo.GetUserID(name), userID);
+            Assert.AreEqual(userID, user.UserID);
             Assert.AreEqual("Ann", user.FirstName);
             Assert.IsFalse(user.Admin);
 

@@ -163,11 +163,11 @@ namespace WelvaNex.Business
 			string connectionString = ConfigurationSettings.AppSettings["ConnectionString"];
 			string storedProcedure = "WelvaNex_UserInfoAdd";
 				
-			SqlHelper.ExecuteScalar(connectionString, storedProcedure, 
+			intNewUserID = Convert.ToInt32(SqlHelper.ExecuteScalar(connectionString, storedProcedure, 
 				User.UserName, User.LastName, 
 				User.FirstName, User.MiddleName, 
 				User.Admin, User.Password, 
-				User.Email, User.Active);
+				User.Email, User.Active));
 			
 			return intNewUserID;
 		} // end of AddUser()
