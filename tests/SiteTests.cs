@@ -106,15 +106,21 @@ namespace WelvaNex.Tests
             var browser = Browser.SignedIn("admin", "admin");
             browser.Get("/WelvaNex/ManageUsers.aspx");
             browser.PostBack("lnkAddUser");
-            browser.Post("txtUserName", name, "txtFirstName", "Bo", "txtLastName", "Berg", "txtEmail", "bo@example.org",
-                "txtPass", "pw", "txtPass2", "pw", "chkActive", "on", "btnNewUserSubmit", "Add");
+            string[] form = { "txtUserName", name, "txtFirstName", "Bo", "txtLastName", "Berg", "txtEmail", "bo@example.org",
+                "txtPass", "pw", "txtPass2", "other", "chkActive", "on", "btnNewUserSubmit", "Add" };
+            browser.Post(form);
+            Assert.AreEqual(0, UserInfo.GetUserID(name));
+            form[11] = "pw";
+            browser.Post(form);
             Assert.AreNotEqual(0, UserInfo.ValidateUser(name, "pw"));
+            StringAssert.Contains(">" + name + "<", browser.Html);
 
             browser.Get("/WelvaNex/ManageUsers.aspx");
             browser.PostBack(browser.RowLink(">" + name + "<", "Edit"));
             StringAssert.Contains("value=\"bo@example.org\"", browser.Html);
-            browser.Post("txtEmail", "berg@example.org", "btnUpdate", "Update");
+            browser.Post("txtEmail", "berg@example.org", "txtPass2", "pw", "btnUpdate", "Update");
             Assert.AreEqual("berg@example.org", UserInfo.load(name).Email);
+            StringAssert.Contains(">berg@example.org<", browser.Html);
 
             browser.PostBack(browser.RowLink(">" + name + "<", "Delete"));
             StringAssert.Contains("alert('Delete does not work Yet')", browser.Html);
@@ -132,8 +138,9 @@ namespace WelvaNex.Tests
             StringAssert.Contains("value=\"" + CourseDataController.Get(courseID).CourseTitle + "\"", browser.Html);
             StringAssert.Contains("value=\"1000\"", browser.Html);
 
-            browser.Post();
+            browser.Post("CourseListing1$EditCourse1$txtCourseTitle", "Edited title");
             StringAssert.Contains("value=\"" + courseID + "\"", browser.Html);
+            StringAssert.Contains("value=\"Edited title\"", browser.Html);
         }
 
         [Test]
@@ -152,7 +159,7 @@ namespace WelvaNex.Tests
                 browser.Send("/LMSPostBack.asmx/" + method, "application/x-www-form-urlencoded", System.Text.Encoding.UTF8.GetBytes(form));
 
             StringAssert.Contains(">w1.n.w2.n<", call("LoadDatabaseFromWS", "EventID=" + eventID));
-            call("SaveDatabaseToWS", "EventID=" + eventID + "&value=w1.c.w2.i");
+            StringAssert.Contains(">True<", call("SaveDatabaseToWS", "EventID=" + eventID + "&value=w1.c.w2.i"));
             StringAssert.Contains(">w1.c.w2.i<", call("LoadDatabaseFromWS", "EventID=" + eventID));
 
             call("SaveSCODataToWS", "EventID=" + eventID + "&Identifier=w2&LessonStatus=passed&LessonLocation=p4&SCOExit=suspend&SCOEntry=&RawScore=90&SuspendData=s&TotalTime=0000:01:00");
@@ -183,14 +190,20 @@ namespace WelvaNex.Tests
         [Test]
         public void Upload_AddsAnInactiveCourseWithItsFolderPathTitleAndUnits()
         {
-            var browser = Browser.SignedIn("admin", "admin");
-            CourseDataInfo course = UploadCourse(browser);
-            Assert.IsFalse(course.Active);
-            Assert.AreEqual("/WelvaNex/Content/Course" + course.CourseID + "/", course.CoursePath);
-            var units = SCODataController.GetByCourseID(course.CourseID).Cast<SCODataInfo>().ToList();
-            CollectionAssert.AreEqual(new[] { "u1:one.html:1:1", "u2:two.html:2:2" }, units.Select(u => u.Identifier + ":" + u.Launch + ":" + u.TheLevel + ":" + u.Sequence).ToList());
-            StringAssert.Contains("<p>two</p>", browser.Get(course.CoursePath + "two.html"));
-            StringAssert.Contains(course.CourseTitle, browser.Get("/WelvaNex/CourseRegister.aspx"));
+            // Two uploads at once each become a course of their own.
+            var uploads = new[] { Browser.SignedIn("admin", "admin"), Browser.SignedIn("admin", "admin") }
+                .Select(upload => System.Threading.Tasks.Task.Run(() => Tuple.Create(upload, UploadCourse(upload)))).ToList();
+            foreach (var upload in uploads)
+            {
+                var browser = upload.Result.Item1;
+                CourseDataInfo course = upload.Result.Item2;
+                Assert.IsFalse(course.Active);
+                Assert.AreEqual("/WelvaNex/Content/Course" + course.CourseID + "/", course.CoursePath);
+                var units = SCODataController.GetByCourseID(course.CourseID).Cast<SCODataInfo>().ToList();
+                CollectionAssert.AreEqual(new[] { "u1:one.html:1:1", "u2:two.html:2:2" }, units.Select(u => u.Identifier + ":" + u.Launch + ":" + u.TheLevel + ":" + u.Sequence).ToList());
+                StringAssert.Contains("<p>two</p>", browser.Get(course.CoursePath + "two.html"));
+                StringAssert.Contains(course.CourseTitle, browser.Get("/WelvaNex/CourseRegister.aspx"));
+            }
         }
 
         [Test]
@@ -213,6 +226,9 @@ namespace WelvaNex.Tests
                 StringAssert.Contains(upload.Item4, browser.Html);
             }
             Assert.AreEqual(courses, CourseDataController.List().Count);
+            // Nothing of the failed uploads is left in the temp folder.
+            string temp = System.IO.Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../002_WelvaNex/src/WelvaNex/Content/temp");
+            CollectionAssert.IsEmpty(System.IO.Directory.GetFileSystemEntries(temp));
         }
     
         [Test]

@@ -66,6 +66,7 @@ public class LMSPostBack : System.Web.Services.WebService
                     i
                 });
 
+                strStatus = null;
                 switch (objCurrSCO.LessonStatus) {
                     case "passed":
                         strStatus = "p";
@@ -138,6 +139,7 @@ public class LMSPostBack : System.Web.Services.WebService
                 UserSCODataController.UpdateStatus(Vb.CompilerServices.Conversions.ToInteger(EventID), currSCO, currStatus);
 
             }
+            strResult = "True";
         }
 
         return strResult;

@@ -51,18 +51,20 @@ namespace WelvaNex.CourseManager
         }
         /// <summary>
         /// The edit form has already run its Load when this command arrives, so a new one is put
-        /// in its place: added to the page, it runs its Load with the chosen course.
+        /// in its place: added to the page, it runs its Load with the chosen course. It takes the
+        /// old one's index, so its view state comes back to it on later postbacks.
         /// </summary>
         private void dgCourseListing_EditCourse(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
             int courseID = (int)dgCourseListing.DataKeys[e.Item.ItemIndex];
             ViewState["CourseID"] = courseID;
             EditCoursePanel.Visible = true;
+            int index = EditCoursePanel.Controls.IndexOf(EditCourse1);
             EditCoursePanel.Controls.Remove(EditCourse1);
             EditCourse1 = (EditCourse)LoadControl("EditCourse.ascx");
             EditCourse1.ID = "EditCourse1";
             EditCourse1.CourseID = courseID;
-            EditCoursePanel.Controls.Add(EditCourse1);
+            EditCoursePanel.Controls.AddAt(index, EditCourse1);
         }
     }
 }

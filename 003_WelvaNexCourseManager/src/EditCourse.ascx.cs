@@ -62,11 +62,10 @@ namespace WelvaNex.CourseManager
         private void Page_Load(object sender, System.EventArgs e)
         {
             //load up this courses data into the form
-            if (Visible)
+            if (Visible && txtCourseID.Text != _CourseID.ToString())
             {
-                // Runs on every request while the control is visible, postbacks included, so any
-                // edits typed into the form are overwritten with the stored values before click
-                // handlers run.
+                // Fills the form only when it does not hold this course yet, so edits typed into
+                // it survive later postbacks.
                 var _Course = CourseDataController.Get(_CourseID);
                 txtCourseID.Text = _Course.CourseID.ToString();
                 txtCourseTitle.Text = _Course.CourseTitle;

@@ -146,6 +146,7 @@ namespace WelvaNex {
 		private void btnUpload_Click(object sender, System.EventArgs e)
 		{	
 			string un_zip_path = "";
+			string newcontentLocation = "";
 			FileSystemObject fso = new FileSystemObjectClass();
 									
 			//  Check to make sure a file was 		sent to the server			
@@ -167,9 +168,9 @@ namespace WelvaNex {
 							// Returns before anything is written to disk.
 							return;				
 						}
-							// Every upload goes through this one fixed folder, and the folder is
-							// moved away once the course is added.
-							String newcontentLocation = Server.MapPath("Content\\temp\\CurrentUpload");
+							// Every upload gets a folder of its own, which is moved away once the
+							// course is added.
+							newcontentLocation = Server.MapPath("Content\\temp\\" + Guid.NewGuid().ToString("N"));
 							//Check for directory existance and create it 
 							if(! fso.FolderExists(newcontentLocation) ) fso.CreateFolder(newcontentLocation);
 							// GetFileName keeps only the name, even when the client sends a full
@@ -178,14 +179,19 @@ namespace WelvaNex {
 							fileUpload.PostedFile.SaveAs(newcontentLocation + "\\" + fname);
 
 							ICSharpCode.SharpZipLib.Zip.ZipFile objZip = new ICSharpCode.SharpZipLib.Zip.ZipFile(File.OpenRead(newcontentLocation + "\\" + fname));
-							// The true argument tests each entry's data as well as the headers.
-							object ret = objZip.TestArchive(true);
-							// This must run before Close, because the entries are enumerated from
-							// the open archive.
-							bool entriesInside = EntriesStayInside(objZip, newcontentLocation);
-							// Closing releases the read handle on the saved file before the
-							// external tool opens it.
-							objZip.Close();
+							object ret;
+							bool entriesInside;
+							try {
+								// The true argument tests each entry's data as well as the headers.
+								ret = objZip.TestArchive(true);
+								// This must run before Close, because the entries are enumerated from
+								// the open archive.
+								entriesInside = EntriesStayInside(objZip, newcontentLocation);
+							} finally {
+								// Closing releases the read handle on the saved file before the
+								// external tool opens it, also when the test throws.
+								objZip.Close();
+							}
 							objZip = null;
 							// Both the archive test and the path check must pass before anything
 							// is unpacked.
@@ -206,6 +212,7 @@ namespace WelvaNex {
 							// Waits at most 100000 ms, that is 100 seconds. The file checks below
 							// run whether or not the tool has finished.
 							objProcess.WaitForExit(100000);
+							objProcess.Dispose();
 							objProcess = null;			
 							
 								
@@ -233,8 +240,8 @@ namespace WelvaNex {
 							//  Move the temporary location to the course folder					
 							String oldcontentLocation = Globals.ContentMapPath + "Course" + courseId.ToString();
 							// The folder is named after the new id, so id 42 gives "Course42"
-							// under ContentMapPath. After the move, the temp folder is gone and
-							// the next upload creates it again.
+							// under ContentMapPath. After the move, this upload's temp folder is
+							// gone.
 							fso.MoveFolder(newcontentLocation,oldcontentLocation);
 					
 					
@@ -260,6 +267,8 @@ namespace WelvaNex {
 					} catch (Exception ex) {					
 						lblError.Text = ex.Message;
 						lblError.Visible = true;
+						// A failed upload leaves nothing behind in the temp folder.
+						if (newcontentLocation != "" && fso.FolderExists(newcontentLocation)) Directory.Delete(newcontentLocation, true);
 					}				
 				}			
 			}

@@ -628,8 +628,12 @@ namespace WelvaNex
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-            dgCurrentUSers.DataSource = Business.UserInfo.ListUsers();
-            dgCurrentUSers.DataBind();
+            // On postbacks the grid comes back from view state; a save binds it again.
+            if (!IsPostBack)
+            {
+                dgCurrentUSers.DataSource = Business.UserInfo.ListUsers();
+                dgCurrentUSers.DataBind();
+            }
         }
 
         private void lnkAddUser_Click(object sender, System.EventArgs e)
@@ -683,6 +687,8 @@ namespace WelvaNex
 
         private void btnUpdate_Click(object sender, System.EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
             // set vars
             Business.UserInfo ui = new Business.UserInfo();
             ui.UserID = Convert.ToInt32(txtUserID.Text);
@@ -699,10 +705,14 @@ namespace WelvaNex
             // hide active panel,
             pnlUserDisplay.Visible = true;
             pnlUserAdd.Visible = false;
+            dgCurrentUSers.DataSource = Business.UserInfo.ListUsers();
+            dgCurrentUSers.DataBind();
         }
 
         private void btnNewUserSubmit_Click(object sender, System.EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
             // set vars
             Business.UserInfo ui = new Business.UserInfo();
             ui.UserName = txtUserName.Text;
@@ -718,6 +728,8 @@ namespace WelvaNex
             // hide active panel,
             pnlUserDisplay.Visible = true;
             pnlUserAdd.Visible = false;
+            dgCurrentUSers.DataSource = Business.UserInfo.ListUsers();
+            dgCurrentUSers.DataBind();
         }
 
         private void dgCurrentUSers_SelectedIndexChanged(object sender, System.EventArgs e)
