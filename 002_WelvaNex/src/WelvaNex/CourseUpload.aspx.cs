@@ -276,12 +276,12 @@ namespace WelvaNex {
 
 		/// <summary>
 		/// Returns false if any entry is rooted or resolves outside baseFolder. For example,
-		/// "../x.txt" under "C:\site\Content\temp\CurrentUpload\" resolves to
+		/// "../x.txt" under an upload folder "C:\site\Content\temp\abc\" resolves to
 		/// "C:\site\Content\temp\x.txt", which fails the prefix test.
 		/// </summary>
 		private static bool EntriesStayInside(ICSharpCode.SharpZipLib.Zip.ZipFile zip, string baseFolder)
 		{
-			// The trailing separator matters: without it a sibling folder such as "CurrentUpload2"
+			// The trailing separator matters: without it a sibling folder such as "abc2"
 			// would also pass the StartsWith test below.
 			string root = Path.GetFullPath(baseFolder).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
 			foreach (ICSharpCode.SharpZipLib.Zip.ZipEntry entry in zip)
