@@ -268,7 +268,7 @@ namespace WelvaNex {
 						lblError.Text = ex.Message;
 						lblError.Visible = true;
 						// A failed upload leaves nothing behind in the temp folder.
-						if (newcontentLocation != "" && fso.FolderExists(newcontentLocation)) Directory.Delete(newcontentLocation, true);
+						if (fso.FolderExists(newcontentLocation)) Directory.Delete(newcontentLocation, true);
 					}				
 				}			
 			}
