@@ -54,17 +54,15 @@ public class LMSPostBack : System.Web.Services.WebService
         UserSCODataController objSCO = new UserSCODataController();
         int i = 0;
         string strResult = "";
-        object objSCOs = objSCO.GetEventSCOs(Vb.CompilerServices.Conversions.ToInteger(EventID));
+        System.Collections.ArrayList objSCOs = objSCO.GetEventSCOs(Vb.CompilerServices.Conversions.ToInteger(EventID));
         string strStatus = null;
 
         if (objSCOs == null) {
             return "Null";
         } else {
-            int lastIndex = Vb.CompilerServices.Conversions.ToInteger(objSCOs.GetType().InvokeMember("Count", System.Reflection.BindingFlags.GetProperty, null, objSCOs, new object[0])) - 1;
+            int lastIndex = objSCOs.Count - 1;
             for (i = 0; i <= lastIndex; i++) {
-                UserSCODataInfo objCurrSCO = (UserSCODataInfo)objSCOs.GetType().InvokeMember("Item", System.Reflection.BindingFlags.GetProperty, null, objSCOs, new object[] {
-                    i
-                });
+                UserSCODataInfo objCurrSCO = (UserSCODataInfo)objSCOs[i];
 
                 strStatus = null;
                 switch (objCurrSCO.LessonStatus) {
@@ -113,9 +111,7 @@ public class LMSPostBack : System.Web.Services.WebService
                 currSCO = values[i];
                 currStatus = values[i + 1];
 
-                string enumStatus = currStatus;
-
-                switch (enumStatus) {
+                switch (currStatus) {
                     case "p":
                         currStatus = "passed";
                         break;
@@ -148,9 +144,7 @@ public class LMSPostBack : System.Web.Services.WebService
     [WebMethod]
     public UserSCODataInfo GetSCODataFromWS(int EventId, string Identifier)
     {
-        UserSCODataInfo result = UserSCODataController.GetSCO(EventId, Identifier);
-
-        return result;
+        return UserSCODataController.GetSCO(EventId, Identifier);
     }
 
     [WebMethod]
