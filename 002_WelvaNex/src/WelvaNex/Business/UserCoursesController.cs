@@ -51,13 +51,13 @@ namespace WelvaNex.Business
             foreach (object obj in Objs)
             {
                 UserSCODataInfo SCO = new UserSCODataInfo();
-                SCO.EventID = Convert.ToInt32(Event);
+                SCO.EventID = Event;
                 SCO.Identifier = ((SCODataInfo)obj).Identifier.ToString();
                 SCO.LessonLocation ="";
                 // These are the starting values in the SCORM 1.2 data model: not attempted, and
                 // entry from the beginning.
                 SCO.LessonStatus = "not attempted";
-                SCO.RawScore = Convert.ToString (0);
+                SCO.RawScore = "0";
                 SCO.SCOEntry = "ab-initio";
                 SCO.SCOExit = "";
                 SCO.Credit ="true";

@@ -86,9 +86,7 @@ namespace WelvaNex.Business
 			string connectionString = Configuration.GetConnnectionString();
 			string storedProcedure = "WelvaNex_UserLogin";
 
-			int i = Convert.ToInt32(SqlHelper.ExecuteScalar(connectionString, storedProcedure, uName, passwd));
-
-			return i;
+			return Convert.ToInt32(SqlHelper.ExecuteScalar(connectionString, storedProcedure, uName, passwd));
 		} // end of ValidateUser()
 
 
@@ -157,19 +155,14 @@ namespace WelvaNex.Business
 		// add a new user
 		public int AddUser(UserInfo User)
 		{
-			
-			int intNewUserID = 0;
-			
 			string connectionString = ConfigurationSettings.AppSettings["ConnectionString"];
 			string storedProcedure = "WelvaNex_UserInfoAdd";
 				
-			intNewUserID = Convert.ToInt32(SqlHelper.ExecuteScalar(connectionString, storedProcedure, 
+			return Convert.ToInt32(SqlHelper.ExecuteScalar(connectionString, storedProcedure, 
 				User.UserName, User.LastName, 
 				User.FirstName, User.MiddleName, 
 				User.Admin, User.Password, 
 				User.Email, User.Active));
-			
-			return intNewUserID;
 		} // end of AddUser()
 
 	} // end of class UserInfo()
