@@ -145,7 +145,7 @@ namespace WelvaNex {
 		/// </summary>
 		private void btnUpload_Click(object sender, System.EventArgs e)
 		{	
-			string un_zip_path = "";
+			string errorMessage = "";
 			string newcontentLocation = "";
 			FileSystemObject fso = new FileSystemObjectClass();
 									
@@ -179,11 +179,11 @@ namespace WelvaNex {
 							fileUpload.PostedFile.SaveAs(newcontentLocation + "\\" + fname);
 
 							ICSharpCode.SharpZipLib.Zip.ZipFile objZip = new ICSharpCode.SharpZipLib.Zip.ZipFile(File.OpenRead(newcontentLocation + "\\" + fname));
-							object ret;
+							bool archiveIsValid;
 							bool entriesInside;
 							try {
 								// The true argument tests each entry's data as well as the headers.
-								ret = objZip.TestArchive(true);
+								archiveIsValid = objZip.TestArchive(true);
 								// This must run before Close, because the entries are enumerated from
 								// the open archive.
 								entriesInside = EntriesStayInside(objZip, newcontentLocation);
@@ -195,10 +195,10 @@ namespace WelvaNex {
 							objZip = null;
 							// Both the archive test and the path check must pass before anything
 							// is unpacked.
-							if(!BooleanType.FromObject(ret) || !entriesInside)
+							if(!archiveIsValid || !entriesInside)
 							{
-								un_zip_path =  "Upload Error: Invalid Zip File";
-								throw new FileLoadException(un_zip_path);
+								errorMessage =  "Upload Error: Invalid Zip File";
+								throw new FileLoadException(errorMessage);
 							}
 							//Use decompression application
 							Process objProcess = new System.Diagnostics.Process();
@@ -221,28 +221,28 @@ namespace WelvaNex {
 							// created.
 							if( ! fso.FileExists(newcontentLocation + "/" + "imsmanifest.js"))
 							{
-								un_zip_path =  "TinyLMS Error: No imsmanifest.js File";
-								throw new FileNotFoundException(un_zip_path);
+								errorMessage =  "TinyLMS Error: No imsmanifest.js File";
+								throw new FileNotFoundException(errorMessage);
 							}
 
 							if( ! fso.FileExists(newcontentLocation + "/" + "course.xml"))
 							{
-								un_zip_path =  "TinyLMS Error: No course.xml File";
-								throw new FileNotFoundException(un_zip_path);
+								errorMessage =  "TinyLMS Error: No course.xml File";
+								throw new FileNotFoundException(errorMessage);
 							}
 
 							// The title is read from the temp folder, because the course id is not
 							// known until Add returns it.
-							object CourseTitle = TinyLMSSCODataImport.GetCourseTitle(newcontentLocation + "\\" + "course.xml");
+							string CourseTitle = TinyLMSSCODataImport.GetCourseTitle(newcontentLocation + "\\" + "course.xml");
 	
 							//  Add course to system as inactive				
-							int courseId = WelvaNex.Business.CourseDataController.Add(StringType.FromObject(CourseTitle), false, "", "");
+							int courseId = WelvaNex.Business.CourseDataController.Add(CourseTitle, false, "", "");
 							//  Move the temporary location to the course folder					
-							String oldcontentLocation = Globals.ContentMapPath + "Course" + courseId.ToString();
+							String courseContentLocation = Globals.ContentMapPath + "Course" + courseId.ToString();
 							// The folder is named after the new id, so id 42 gives "Course42"
 							// under ContentMapPath. After the move, this upload's temp folder is
 							// gone.
-							fso.MoveFolder(newcontentLocation,oldcontentLocation);
+							fso.MoveFolder(newcontentLocation,courseContentLocation);
 					
 					
 							//  Assign path to the course					
@@ -253,13 +253,13 @@ namespace WelvaNex {
 							// This is the web path, not the disk path, and it ends with "/", for
 							// example ContentPath + "Course42/".
 							CourseData.CoursePath = Globals.ContentPath + "Course" + courseId.ToString() + "/";					
-							CourseData.CourseTitle = StringType.FromObject(CourseTitle);					
+							CourseData.CourseTitle = CourseTitle;					
 							CourseData.CAMData = "";					
 							WelvaNex.Business.CourseDataController.Update(CourseData);
 
 							// populate database
 							
-							TinyLMSSCODataImport.GetCourseData(oldcontentLocation + "\\" + "course.xml",courseId);
+							TinyLMSSCODataImport.GetCourseData(courseContentLocation + "\\" + "course.xml",courseId);
 
 							if(fso.FolderExists(newcontentLocation))
 							{
