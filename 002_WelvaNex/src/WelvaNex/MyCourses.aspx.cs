@@ -221,26 +221,24 @@ namespace WelvaNex
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			ArrayList alist = new ArrayList();
-			// Course members are read through dynamic, so a missing or misnamed property fails
-			// only at run time, inside this loop.
-			foreach (dynamic course in (IEnumerable)Business.UserCoursesController.GetUserCourses(Business.UserInfo.GetUserID(User.Identity.Name)))
+			ArrayList courseLinks = new ArrayList();
+			foreach (Business.UserCoursesInfo course in Business.UserCoursesController.GetUserCourses(Business.UserInfo.GetUserID(User.Identity.Name)))
 			{
 				string cellData = "";
 				// Event ID, width and height come from the course record and go into script string
 				// literals, so each passes through ScriptArgument first.
 				cellData = "<a href=\"javascript:openBrWindow('scormPlayer/RunTimePlayer.aspx?evt=" + ScriptArgument(course.EventID) + "','course_win','width=" + ScriptArgument(course.ContentWidth) + ",height=" + ScriptArgument(course.ContentHeight) + ", status=0')\">";
 				// The title is page text rather than script, so it is HTML-encoded instead.
-				cellData = cellData + HttpUtility.HtmlEncode(Convert.ToString(course.CourseTitle)) + "</a>";
-				alist.Add(cellData);
+				cellData = cellData + HttpUtility.HtmlEncode(course.CourseTitle) + "</a>";
+				courseLinks.Add(cellData);
 			}
 
 			// With no courses the whole panel is hidden and the grid is never bound.
-			if (alist.Count == 0)
+			if (courseLinks.Count == 0)
 				CoursePanel.Visible = false;
 			else
 			{
-				CourseGrid.DataSource = alist;
+				CourseGrid.DataSource = courseLinks;
 				CourseGrid.DataBind();
 			}
 
