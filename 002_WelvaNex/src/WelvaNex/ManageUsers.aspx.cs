@@ -653,7 +653,6 @@ namespace WelvaNex
         private void dgCurrentUSers_ItemCommand(object s, DataGridCommandEventArgs e)
         {
             string sName;
-            int iIndex = e.Item.ItemIndex;
             string id = e.Item.Cells[1].Text;
             sName = e.CommandName;
 
@@ -661,20 +660,20 @@ namespace WelvaNex
             {
 
                 // set vars user info vars
-                object oUser = Business.UserInfo.load(id);
+                Business.UserInfo oUser = Business.UserInfo.load(id);
                 // show correct entry fields
                 pnlUserDisplay.Visible = false;
                 pnlUserAdd.Visible = true;
                 // set fields based on contents
-                txtUserID.Text = NewLateBinding.LateGet(oUser, null, "UserID", new object[0], null, null, null).ToString();
-                txtUserName.Text = Conversions.ToString(NewLateBinding.LateGet(oUser, null, "UserName", new object[0], null, null, null));
-                txtFirstName.Text = Conversions.ToString(NewLateBinding.LateGet(oUser, null, "FirstName", new object[0], null, null, null));
-                txtLastName.Text = Conversions.ToString(NewLateBinding.LateGet(oUser, null, "LastName", new object[0], null, null, null));
-                txtMiddleName.Text = Conversions.ToString(NewLateBinding.LateGet(oUser, null, "MiddleName", new object[0], null, null, null));
-                txtEmail.Text = Conversions.ToString(NewLateBinding.LateGet(oUser, null, "Email", new object[0], null, null, null));
-                txtPass.Text = Conversions.ToString(NewLateBinding.LateGet(oUser, null, "Password", new object[0], null, null, null));
-                chkAdmin.Checked = Conversions.ToBoolean(NewLateBinding.LateGet(oUser, null, "Admin", new object[0], null, null, null));
-                chkActive.Checked = Conversions.ToBoolean(NewLateBinding.LateGet(oUser, null, "Active", new object[0], null, null, null));
+                txtUserID.Text = oUser.UserID.ToString();
+                txtUserName.Text = oUser.UserName;
+                txtFirstName.Text = oUser.FirstName;
+                txtLastName.Text = oUser.LastName;
+                txtMiddleName.Text = oUser.MiddleName;
+                txtEmail.Text = oUser.Email;
+                txtPass.Text = oUser.Password;
+                chkAdmin.Checked = oUser.Admin;
+                chkActive.Checked = oUser.Active;
                 // hide/show buttons
                 btnUpdate.Visible = true;
                 btnNewUserSubmit.Visible = false;
