@@ -92,8 +92,7 @@ namespace WelvaNex {
 		private void Page_Load(object sender, System.EventArgs e) 
 		{
 			//  Get a list of all available courses for the user
-			object coursedata =  CourseDataController.ListAvailable(UserInfo.GetUserID(this.User.Identity.Name));
-			dgCourses.DataSource = coursedata;
+			dgCourses.DataSource = CourseDataController.ListAvailable(UserInfo.GetUserID(this.User.Identity.Name));
 			dgCourses.DataBind();
 		}
 		
@@ -101,11 +100,11 @@ namespace WelvaNex {
 			// The course id is read from the text of the third column, so that column must hold
 			// the id. Text that is not a number makes Convert.ToInt32 throw.
 			int iCourseID = System.Convert.ToInt32(e.Item.Cells[2].Text);
-			int isUserEnrolledInCourse = WelvaNex.Business.UserCoursesController.RegisterCourse(UserInfo.GetUserID(this.User.Identity.Name), iCourseID);
+			int newEventID = WelvaNex.Business.UserCoursesController.RegisterCourse(UserInfo.GetUserID(this.User.Identity.Name), iCourseID);
 			
 			// A result of 0 means the user was not registered, and the page shows the error label.
 			// Any other value sends the user to the start page.
-			if ((isUserEnrolledInCourse == 0)){
+			if ((newEventID == 0)){
 				//If the user could not be registered for this course then give them an error, else go back to the start page
 				lblError.Visible = true;
 			} else {
