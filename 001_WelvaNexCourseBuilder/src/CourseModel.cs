@@ -50,7 +50,6 @@ namespace WelvaNex.CourseBuilder
         /// </summary>
         public object importPIF(string pifFile)
         {
-            object returnValue = null;
             bool manifestFound = false;
 
             using (ZipInputStream zipInputStream = new ZipInputStream(File.OpenRead(pifFile)))
@@ -87,21 +86,17 @@ namespace WelvaNex.CourseBuilder
                 }
             }
 
-            return returnValue;
+            return null;
         }
 
         public object CreateCourse()
         {
-            object returnValue = null;
-
-            return returnValue;
-
+            return null;
         }
 
         private object WriteIMSManifestJS()
         {
-            object returnValue = null;
-            return returnValue;
+            return null;
         }
     }
 }
