@@ -9,22 +9,22 @@ cd "$(dirname "$0")"
 here=$(pwd)
 port=${WELVANEX_PORT:-8085}
 data=$(mkdir -p "${WELVANEX_DATA:-var}" && cd "${WELVANEX_DATA:-var}" && pwd)
-[ -f 002_WelvaNex/src/bin/WelvaNex.dll ] || ./build.sh
+[ -f WelvaNex/src/bin/WelvaNex.dll ] || ./build.sh
 # Uploaded courses are kept beside the database that names them.
 mkdir -p "$data/Content"
-rm -rf 002_WelvaNex/src/WelvaNex/Content
-ln -s "$data/Content" 002_WelvaNex/src/WelvaNex/Content
+rm -rf WelvaNex/src/WelvaNex/Content
+ln -s "$data/Content" WelvaNex/src/WelvaNex/Content
 
 wait_for() { # port, seconds
   for _ in $(seq "$2"); do (echo > "/dev/tcp/127.0.0.1/$1") 2>/dev/null && return 0; sleep 1; done
   echo "nothing answers on port $1; see $data/*.log" >&2; return 1
 }
 
-dotnet stubs/SqlServer/bin/Debug/SqlServer.dll 14330 "$data/WelvaNex.db" 002_WelvaNex/database/WelvaNex.sql > "$data/sqlserver.log" 2>&1 &
+dotnet stubs/SqlServer/bin/Debug/SqlServer.dll 14330 "$data/WelvaNex.db" WelvaNex/database/WelvaNex.sql > "$data/sqlserver.log" 2>&1 &
 echo $! > "$data/sqlserver.pid"
 wait_for 14330 60
 
-PATH="$here/stubs:$PATH" MONO_IOMAP=all fastcgi-mono-server4 --applications=/:"$here/002_WelvaNex/src" \
+PATH="$here/stubs:$PATH" MONO_IOMAP=all fastcgi-mono-server4 --applications=/:"$here/WelvaNex/src" \
   --socket=tcp:127.0.0.1:$((port + 1000)) > "$data/fastcgi.log" 2>&1 &
 echo $! > "$data/fastcgi.pid"
 wait_for $((port + 1000)) 60
@@ -45,7 +45,7 @@ http {
   scgi_temp_path $data/nginx;
   server {
     listen 127.0.0.1:$port;
-    root $here/002_WelvaNex/src;
+    root $here/WelvaNex/src;
     # Mono's forms authentication sends a sign-in without ReturnUrl to /index.aspx, not defaultUrl.
     location ~ ^/(index\.aspx)?\$ { return 302 /WelvaNex/Default.aspx; }
     location / {

@@ -227,7 +227,7 @@ namespace WelvaNex.Tests
             }
             Assert.AreEqual(courses, CourseDataController.List().Count);
             // Nothing of the failed uploads is left in the temp folder.
-            string temp = System.IO.Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../002_WelvaNex/src/WelvaNex/Content/temp");
+            string temp = System.IO.Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../WelvaNex/src/WelvaNex/Content/temp");
             CollectionAssert.IsEmpty(System.IO.Directory.GetFileSystemEntries(temp));
         }
     
