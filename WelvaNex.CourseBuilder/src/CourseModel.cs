@@ -50,6 +50,7 @@ namespace WelvaNex.CourseBuilder
         /// </summary>
         public object importPIF(string pifFile)
         {
+            object returnValue = null;
             bool manifestFound = false;
 
             using (ZipInputStream zipInputStream = new ZipInputStream(File.OpenRead(pifFile)))
@@ -86,17 +87,21 @@ namespace WelvaNex.CourseBuilder
                 }
             }
 
-            return null;
+            return returnValue;
         }
 
         public object CreateCourse()
         {
-            return null;
+            object returnValue = null;
+
+            return returnValue;
+
         }
 
         private object WriteIMSManifestJS()
         {
-            return null;
+            object returnValue = null;
+            return returnValue;
         }
     }
 }
